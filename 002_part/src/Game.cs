@@ -288,6 +288,7 @@ public class Game : MonoBehaviour {
 							} catch (System.Exception) {}
 						}
 		    		}
+		    		updateUIResTable();
 		    	}
 		    }	
 		}

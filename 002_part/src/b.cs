@@ -46,7 +46,7 @@ public class b : MonoBehaviour {
 				Color color = GameObject.FindWithTag("light.effect").guiTexture.color;
 				// Fades in by lowering alpha 0.02 each pass. Once alpha falls below 0 it is set to
 				// exactly 0, which shows the buttons.
-				if(GameObject.FindWithTag("light.effect").guiTexture.color.a >=0 && GameObject.FindWithTag("light.effect").guiTexture.color.a <2)
+				if(GameObject.FindWithTag("light.effect").guiTexture.color.a >0 && GameObject.FindWithTag("light.effect").guiTexture.color.a <2)
 				color.a -= 0.02f;
 				else color.a = 0;
 				GameObject.FindWithTag("light.effect").guiTexture.color = color;
