@@ -68,7 +68,7 @@ static public class Program
 		lifted = false;
 		for (int i = 0; i <= 12; i++)
 		{
-			pointer = new Vector3(from.x + side * i / 12, 0, from.z - 0.05f * i);
+			pointer = new Vector3(from.x + side * i / 12, 0, from.z + (20.9f - from.z) * i / 12);
 			Engine.Frame();
 		}
 		lifted = true;
