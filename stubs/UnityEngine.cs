@@ -33,7 +33,7 @@ namespace UnityEngine
 	}
 
 	public struct Ray { }
-	public struct LayerMask { public int value; }
+	public struct LayerMask { }
 	public struct RaycastHit { public Transform transform; public Vector3 point; }
 	public enum ForceMode { Force }
 
