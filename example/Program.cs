@@ -185,7 +185,7 @@ static public class Program
 	static void Menu()
 	{
 		Dress();
-		Make("light", "light.effect").AddComponent<GUITexture>().color = new Color(1, 1, 1, 1);
+		Make("light", "light.effect").AddComponent<GUITexture>().color = new Color { a = 1 };
 		GameObject ball = Make("ball", "ball");
 		ball.AddComponent<Renderer>();
 		Animation spin = ball.AddComponent<Animation>();
