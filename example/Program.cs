@@ -196,7 +196,7 @@ static public class Program
 		cam.AddComponent<Camera>();
 		cam.AddComponent<AudioSource>();
 
-		// The Config prefab stays out of the level until b instantiates it.
+		// The Config prefab stays out of the level until Menu instantiates it.
 		GameObject conf = Make("Config", null);
 		Engine.scene.Remove(conf);
 		Config config = Placeholders(conf.AddComponent<Config>());
@@ -207,7 +207,7 @@ static public class Program
 		config._EndShotDelay = 10;
 		config._PlayersName = "Player";
 
-		Make("menu", null).AddComponent<b>().Conf = conf;
+		Make("menu", null).AddComponent<Menu>().Conf = conf;
 		Make("admob", null).AddComponent<StartAdmob>();
 		Make("chartboost", null).AddComponent<StartChartboost>();
 	}

@@ -5,7 +5,7 @@ using UnityEngine;
 /// pressed.
 /// </summary>
 [System.Serializable]
-public class b : MonoBehaviour {
+public class Menu : MonoBehaviour {
 	public GameObject Conf;
 
 	bool lightEffFwd=false;
