@@ -189,21 +189,21 @@ public class Config : MonoBehaviour
 			GameObject.FindWithTag("ball_area").renderer.material = MaterialsConfig.Floor;
 			
 			GameObject[] caps = GameObject.FindGameObjectsWithTag("alley.border.cap");
-			for (int y = 0; y<caps.Length; y++)
+			for (int i = 0; i<caps.Length; i++)
 			{
-				caps[y].renderer.material = MaterialsConfig.AlleyBorderCap;
+				caps[i].renderer.material = MaterialsConfig.AlleyBorderCap;
 			}
 			
 			GameObject[] borders = GameObject.FindGameObjectsWithTag("alley.border");
-			for (int x = 0; x<borders.Length; x++)
+			for (int i = 0; i<borders.Length; i++)
 			{
-				borders[x].renderer.material = MaterialsConfig.AlleyBorder;
+				borders[i].renderer.material = MaterialsConfig.AlleyBorder;
 			}
 			
 			GameObject[] borders_top = GameObject.FindGameObjectsWithTag("alley.border.top");
-			for (int z = 0; z<borders_top.Length; z++)
+			for (int i = 0; i<borders_top.Length; i++)
 			{
-				borders_top[z].renderer.material = MaterialsConfig.AlleyTopBorder;
+				borders_top[i].renderer.material = MaterialsConfig.AlleyTopBorder;
 			}
 			
 			// Reading renderer.material gives a per-object material instance, so changing

@@ -28,7 +28,7 @@ public class Game : MonoBehaviour {
 	/// One entry per roll, holding pins knocked by that roll alone. Start seeds index 0 with a 0,
 	/// so the first real roll sits at index 1 and a stored roll index of 0 can mean "no bonus".
 	/// </summary>
-	public static System.Collections.Generic.List<int> shotRes = new System.Collections.Generic.List<int>();
+	public static List<int> shotRes = new List<int>();
 	
 	int[] strikeBalls;
 	int[] spareBalls;
@@ -101,9 +101,8 @@ public class Game : MonoBehaviour {
 		timeCounter = 0;
 		
 		
-		var h = 1;
 		var pos = my_GUI.transform.position;
-		pos.y = h;
+		pos.y = 1;
 		my_GUI.transform.position = pos;
 		
 		countOfBowls = 0;

@@ -68,8 +68,7 @@ public class Player : MonoBehaviour {
 				target.position = targetPos;
 				
 				
-				Vector3 test = new Vector3(forceX, 0, forceZ);
-				target.rigidbody.AddForce(test, ForceMode.Force);
+				target.rigidbody.AddForce(new Vector3(forceX, 0, forceZ), ForceMode.Force);
 				targetPos = target.position;
 				targetPos.y = 0.437f;
 				target.position = targetPos;
